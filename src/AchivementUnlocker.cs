@@ -37,17 +37,18 @@ public class AchivementUnlocker : MonoBehaviour
             GooglePlayGamesHandler.Instance.ReportProgress("YOUR_ACHIEVEMENT_ID_TIME_ATTACK", 100);
         }
 
-        // This is an else-if chain, so at most one vehicle achievement is reported per call, the
-        // earliest index equal to 1.
+        // Each vehicle achievement is checked on its own, like the level ones above.
         if (GameDataHandler.Instance.GameData.VehicleUnlockSystem[1] == 1)
         {
             GooglePlayGamesHandler.Instance.ReportProgress("YOUR_ACHIEVEMENT_ID_VEHICLES_2", 100);
         }
-        else if (GameDataHandler.Instance.GameData.VehicleUnlockSystem[3] == 1)
+
+        if (GameDataHandler.Instance.GameData.VehicleUnlockSystem[3] == 1)
         {
             GooglePlayGamesHandler.Instance.ReportProgress("YOUR_ACHIEVEMENT_ID_VEHICLES_4", 100);
         }
-        else if (GameDataHandler.Instance.GameData.VehicleUnlockSystem[7] == 1)
+
+        if (GameDataHandler.Instance.GameData.VehicleUnlockSystem[7] == 1)
         {
             GooglePlayGamesHandler.Instance.ReportProgress("YOUR_ACHIEVEMENT_ID_VEHICLES_8", 100);
         }

@@ -200,11 +200,11 @@ public class DailyBonusPage : MonoBehaviour
 	{
 		TimeSpan ts = GetFromLastTimer();
 
-		// Once the count reaches 6, each later day offers button 5 again.
+		// Once the count reaches 6, each later day offers the last button, DAY 7+, again.
 		if (GameDataHandler.Instance.GameData.DailyBonusDayCount >= 6 && ts.Days >= 1)
 		{
 			GameDataHandler.Instance.GameData.DailyBonusDayCount = 6;
-			SetCliamButton(5);
+			SetCliamButton(6);
 
 			openThis = true;
 		}

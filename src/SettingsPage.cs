@@ -23,13 +23,13 @@ public class SettingsPage : MonoBehaviour {
         UpdateCashText(GameDataHandler.Instance.GameData.GameCoins);
         ResetSettingsPage();
         StartCoroutine(Open());
-        // Both branches make the button interactable, so the promo flag does not change it.
+        // The promo button works only while the server has the promo switched on.
         if (ServerDataHandler.Instance && ServerDataHandler.Instance.BaseData.Promo.isEnabled)
         {
             PromoBtn.GetComponent<Button>().interactable = true;
         }
         else {
-            PromoBtn.GetComponent<Button>().interactable = true;
+            PromoBtn.GetComponent<Button>().interactable = false;
         }
         // Syncs the icons and the sound manager with the stored status every time the page opens.
         CheckButtonImage();

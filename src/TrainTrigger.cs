@@ -9,6 +9,7 @@ public class TrainTrigger : MonoBehaviour
     void Start()
     {
         Source = TargetObject.GetComponent<AudioSource>();
+        CheckForSound();
     }
     private void OnTriggerEnter(Collider other)
     {
