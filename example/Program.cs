@@ -41,8 +41,8 @@ public static class Program
         if (Host.Scenes.Count == 0) Scenes.Register();
         for (int i = 0; i < Prices.Length; i++) UnityPurchasing.Catalogue[Scenes.ProductIds[i]] = Prices[i];
         SceneManager.LoadScene(0);
-        Host.Frame(Step);
-        Host.Frame(Step);
+        // The first scene loads, hands on to the menu, and the menu starts.
+        for (int i = 0; i < 3; i++) Host.Frame(Step);
     }
 
     /// <summary>
@@ -61,7 +61,12 @@ public static class Program
         switch (words[0])
         {
             case "show" when target:
-                foreach (var component in target.GetComponents()) Console.WriteLine(Describe(component));
+                Console.WriteLine(target.name + (target.activeInHierarchy ? "" : " (inactive)"));
+                foreach (var component in target.GetComponents()) Console.WriteLine("  " + Describe(component));
+                for (int i = 0; i < target.transform.childCount; i++)
+                {
+                    if (target.transform.GetChild(i).gameObject.activeSelf) Print(target.transform.GetChild(i).gameObject, "  ");
+                }
                 break;
             case "show":
                 Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
@@ -198,7 +203,7 @@ public static class Program
             .Select(f => f.Name + "=" + Format(f.GetValue(component)))
             .Concat(type.GetProperties(flags & ~BindingFlags.NonPublic).Where(p => p.GetIndexParameters().Length == 0)
                 .Select(p => p.Name + "=" + Format(p.GetValue(component))));
-        return type.Name + ": " + string.Join(", ", values);
+        return type.Name + (component is Behaviour b && !b.enabled ? " (disabled)" : "") + ": " + string.Join(", ", values);
     }
 
     static string Format(object value) => value switch

@@ -232,7 +232,6 @@ public static class Scenes
                 VehiclePrice = 2500 * i, vehicleType = kinds[i]
             }).ToArray());
         Add<DiscountPopup>("DiscountPopup", canvas);
-        Add<shortInAppPopup>("ShortInAppPopup", canvas, false);
         var picker = Add<ColorPickerBySliders>("ColorPicker", canvas);
         var sliders = Many<Slider>("Slider", 3, picker.gameObject);
         sliders[0].value = 1;
