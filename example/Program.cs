@@ -28,7 +28,17 @@ public static class Program
     {
         Start(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("TRUCK_PREFS"));
         string line;
-        while ((line = Console.ReadLine()) != null && Execute(line)) { }
+        while ((line = Console.ReadLine()) != null)
+        {
+            try
+            {
+                if (!Execute(line)) break;
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException)
+            {
+                Console.WriteLine("Cannot run \"" + line + "\": " + e.Message);
+            }
+        }
     }
 
     /// <summary>

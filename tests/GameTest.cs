@@ -31,6 +31,10 @@ public abstract class GameTest
     protected static T Get<T>(string path) => Program.Find(path).GetComponent<T>();
     protected static string TextOf(string path) => Get<Text>(path).text;
     protected static bool Shown(string path) => Program.Find(path).activeInHierarchy;
+    protected static T Field<T>(object target, string name) =>
+        (T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
+    protected static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+    protected string Log => Output.ToString();
     protected static GameData Data => GameDataHandler.Instance.GameData;
     protected static GlobalVariables Globals => GlobalVariables.Instance;
 

@@ -1,0 +1,148 @@
+using System;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Xunit;
+
+public class GarageTests : GameTest
+{
+    public GarageTests()
+    {
+        Load(SceneNames.VehicleSelection);
+    }
+
+    [Fact]
+    public void Job17_BrowseShowsNameStatsAndTheButtonsOfTheUnlockType()
+    {
+        Run("tap Garage NextButtonClick");
+        Assert.Equal("Dumper", TextOf("VehicleNameText"));
+        Assert.True(Shown("TimerButton"));
+        Assert.False(Shown("StartButton"));
+        Run("tap Garage NextButtonClick");
+        Assert.Equal("5000", TextOf("BuyCost"));
+        Assert.True(Shown("BuyButton"));
+        Assert.False(Shown("TimerButton"));
+        Assert.Equal(0.46f, Get<Image>("Bar1").fillAmount, 3);
+        Run("tap Garage PrevButtonClick", "tap Garage PrevButtonClick", "tap Garage PrevButtonClick");
+        Assert.Equal("Pickup", TextOf("VehicleNameText"));
+        Assert.True(Shown("StartButton"));
+    }
+
+    [Fact]
+    public void Job18_BuyWithCoinsOrOpenTheShop()
+    {
+        Globals.AddCash(5000, false);
+        Run("tap Garage NextButtonClick", "tap Garage NextButtonClick", "tap Garage BuyOrWatchVideo true");
+        Assert.Equal(0, Data.GameCoins);
+        Assert.Equal(1, Data.VehicleUnlockSystem[2]);
+        Assert.True(Shown("StartButton"));
+        Assert.False(Shown("BuyButton"));
+        Run("tap Garage NextButtonClick", "tap Garage NextButtonClick", "tap Garage BuyOrWatchVideo true");
+        Assert.Equal(0, Data.VehicleUnlockSystem[4]);
+        Assert.True(Shown("ShopPage"));
+    }
+
+    [Fact]
+    public void Job19_VideosUnlockAfterTheRequiredCount()
+    {
+        Run("tap Garage NextButtonClick", "tap Garage NextButtonClick", "tap Garage NextButtonClick");
+        Assert.Equal("5", TextOf("VideoText"));
+        for (int i = 0; i < 4; i++) Run("tap Garage BuyOrWatchVideo false");
+        Assert.Equal(0, Data.VehicleUnlockSystem[3]);
+        Run("tap Garage BuyOrWatchVideo false");
+        Assert.Equal(1, Data.VehicleUnlockSystem[3]);
+        Assert.False(Shown("WatchVideoButton"));
+        Assert.Equal(5, PlayerPrefs.GetInt("Vehicle4Videos"));
+    }
+
+    [Fact]
+    public void Job20_TimerUnlocksAtTheServersDeadline()
+    {
+        Assert.InRange((DateTime.Parse(Data.TimerVehicleUnlock) - DateTime.Now).TotalHours, 1.9, 2.01);
+        Run("tap Garage NextButtonClick", "wait 0.1");
+        Assert.StartsWith("01:59:", TextOf("TimerText"));
+        Data.TimerVehicleUnlock = DateTime.Now.AddSeconds(1).ToString();
+        Run("tap Garage PrevButtonClick", "tap Garage NextButtonClick", "wait 1.1");
+        Assert.Equal(1, Data.VehicleUnlockSystem[1]);
+        Assert.True(Shown("StartButton"));
+    }
+
+    [Fact]
+    public void Job21_ShareUnlocksAfterTwoSeconds()
+    {
+        Run("tap Garage NextButtonClick", "tap Garage FshareToUnlock", "wait 1.5");
+        Assert.Equal(0, Data.VehicleUnlockSystem[1]);
+        Run("wait 0.6");
+        Assert.Equal(1, Data.VehicleUnlockSystem[1]);
+        Assert.False(Shown("TimerButton"));
+    }
+
+    [Fact]
+    public void Job22_SelectVehicleStartsTheGameOrTheRaceAndBackGoesHome()
+    {
+        Run("tap Garage NextButtonClick", "tap Garage NextButtonClick", "tap Garage SelectVehicle", "wait 0.1");
+        Assert.Equal("GameScene", Scene);
+        Assert.Equal(3, Globals.SelectedVehicle);
+        Assert.True(Shown("Truck3"));
+        Assert.False(Shown("Truck1"));
+
+        Load(SceneNames.VehicleSelection);
+        Globals.RaceModeIsActivated = true;
+        Run("tap Garage SelectVehicle", "wait 0.1");
+        Assert.Equal("RacingLevel1", Scene);
+        Assert.False(Globals.RaceModeIsActivated);
+
+        Load(SceneNames.VehicleSelection);
+        Run("tap Garage BackToHome", "wait 0.1");
+        Assert.Equal("MenuNew", Scene);
+        Assert.True(Shown("SelectLevelPage"));
+    }
+
+    [Fact]
+    public void Job23_DiscountPopupOnTheFirstAndEveryThirdVisitAfter()
+    {
+        ServerDataHandler.Instance.CommonData.Discount.isAvailable = false;
+        Load(SceneNames.VehicleSelection);
+        Run("wait 2.1");
+        Assert.False(Shown("DiscountPopup"));
+        ServerDataHandler.Instance.CommonData.Discount.isAvailable = true;
+        var shown = new bool[5];
+        for (int visit = 0; visit < shown.Length; visit++)
+        {
+            Load(SceneNames.VehicleSelection);
+            Run("wait 2.1");
+            shown[visit] = Shown("DiscountPopup");
+        }
+        Assert.Equal(new[] { true, false, false, true, false }, shown);
+    }
+
+    [Fact]
+    public void Job24_UnlockAllAndSecondVehiclePurchases()
+    {
+        Run("tap Garage UnlockAllVehicles");
+        Assert.Contains("purchase of all_vehicles failed", Log);
+        Assert.False(Globals.IsAllVehiclesUnlocked);
+
+        UnityPurchasing.PaysPurchases = true;
+        Run("tap Garage Buy2ndVehicle");
+        Assert.Equal(1, Data.VehicleUnlockSystem[1]);
+        Run("tap Garage CheckUnlockButtonVisibility");
+        Assert.True(Shown("UnlockVehiclesButton"));
+        Run("tap Garage UnlockAllVehicles", "tap Garage CheckUnlockButtonVisibility");
+        Assert.True(Globals.IsAllVehiclesUnlocked);
+        Assert.False(Shown("UnlockVehiclesButton"));
+
+        Load(SceneNames.Ingame);
+        Run("tap ShortInAppPopup Check2ndVehicleUnlockedStatus");
+        Assert.True(Shown("LevelFailed"));
+    }
+
+    [Fact]
+    public void Job36_ColorPickerFollowsTheSliders()
+    {
+        Assert.Equal(new Color(1, 0.5f, 0), Get<ColorPickerBySliders>("ColorPicker").color);
+        Get<Slider>("Slider3").value = 0.25f;
+        Run("wait 0.1");
+        Assert.Equal(new Color(1, 0.5f, 0.25f), Get<ColorPickerBySliders>("ColorPicker").color);
+    }
+}
