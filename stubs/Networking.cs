@@ -5,10 +5,10 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public class AsyncOperation
-    {
-        public bool isDone => true;
-    }
+    /// <summary>
+    /// What a request yields on; the file is read at once, so the wait is one frame.
+    /// </summary>
+    public class AsyncOperation { }
 }
 
 namespace UnityEngine.Networking

@@ -58,7 +58,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) ? v.GetString() : defaultValue;
         public static void SetInt(string key, int value) => values[key] = JsonSerializer.SerializeToElement(value);
         public static void SetString(string key, string value) => values[key] = JsonSerializer.SerializeToElement(value);
-        public static void DeleteAll() => values.Clear();
 
         public static void Save()
         {
@@ -84,7 +83,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string identifier { get; set; } = "com.example.truckgame";
+        public static string identifier => "com.example.truckgame";
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         /// <summary>

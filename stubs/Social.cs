@@ -6,11 +6,8 @@ namespace UnityEngine
 {
     public class LocalUser
     {
-        public bool authenticated { get; private set; }
-
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = true;
             Debug.Log("Social: signed in");
             callback(true);
         }
