@@ -82,15 +82,18 @@ public static class Program
                 Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
                 foreach (var go in Host.objects.Where(g => g.activeInHierarchy && g.transform.parent is null)) Print(go, "");
                 break;
-            case "tap" when words.Length >= 3:
+            case "tap" when target && target.transform.root.gameObject.scene.buildIndex < 0:
+                Console.WriteLine(words[1] + " is kept across scenes, not a button of this scene");
+                return true;
+            case "tap" when target && words.Length >= 3:
                 Tap(target, words[2], words.Length > 3 ? words[3] : null);
                 break;
             case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
                 for (float t = 0; t < seconds - 1e-4f; t += Step) Host.Frame(Step);
                 return true;
-            case "enter":
-            case "exit":
-            case "hit":
+            case "enter" when target:
+            case "exit" when target:
+            case "hit" when target:
                 Touch(words[0], target);
                 break;
             case "key" when words.Length == 2 && Enum.TryParse(words[1], true, out KeyCode key):

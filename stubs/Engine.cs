@@ -4,7 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
+using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -55,6 +55,10 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
+        /// <summary>
+        /// Objects kept by DontDestroyOnLoad belong to no loaded scene (build index -1).
+        /// </summary>
+        public Scene scene => keep ? new Scene { name = "DontDestroyOnLoad", buildIndex = -1 } : SceneManager.GetActiveScene();
         public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 
         public T AddComponent<T>() where T : Component, new()

@@ -335,7 +335,7 @@ public class MenuTests : GameTest
         Run("tap MenuHandler SignInButton");
         Data.UnlockedLevels[0] = 5;
         Data.VehicleUnlockSystem[1] = Data.VehicleUnlockSystem[3] = Data.VehicleUnlockSystem[7] = 1;
-        Run("tap Managers CheckAchivement");
+        Load(SceneNames.VehicleSelection);
         foreach (var id in new[] { "LEVELS_3", "LEVELS_5", "VEHICLES_2", "VEHICLES_4", "VEHICLES_8" }) Assert.Contains(id + " at 100", Log);
         Assert.DoesNotContain("LEVELS_8", Log);
         Assert.DoesNotContain("ALL_VEHICLES", Log);
