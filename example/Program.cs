@@ -62,8 +62,9 @@ public static class Program
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return true;
-        GameObject target = words.Length > 1 && words[0] != "wait" && words[0] != "key" ? Find(words[1]) : null;
-        if (words.Length > 1 && words[0] != "wait" && words[0] != "key" && !target)
+        bool named = words.Length > 1 && words[0] != "wait" && words[0] != "key";
+        GameObject target = named ? Find(words[1]) : null;
+        if (named && !target)
         {
             Console.WriteLine("No object named " + words[1]);
             return true;
