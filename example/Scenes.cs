@@ -213,9 +213,9 @@ public static class Scenes
     {
         var canvas = Make("Canvas");
         var garage = Add<UphillVehicleHandler>("Garage");
-        var timer = Make("TimerButton", canvas);
-        var video = Make("WatchVideoButton", canvas);
-        var buy = Make("BuyButton", canvas);
+        var timer = Make("TimerButton", canvas, false);
+        var video = Make("WatchVideoButton", canvas, false);
+        var buy = Make("BuyButton", canvas, false);
         var bars = Make("Stats", canvas);
         var kinds = new[] { vehicleType.Cash, vehicleType.Timer, vehicleType.Cash, vehicleType.Videos,
                             vehicleType.VideoAndCash, vehicleType.Cash, vehicleType.Cash, vehicleType.Videos };
@@ -223,7 +223,7 @@ public static class Scenes
         Set(garage, "ShopPage", Shop(canvas).gameObject, "CashText", Label("CashText", canvas),
             "StartButton", Make("StartButton", canvas), "TimerButton", timer, "TimerText", Label("TimerText", timer),
             "WatchVideoButton", video, "VideoText", Label("VideoText", video), "BuyButton", buy, "BuyCost", Label("BuyCost", buy),
-            "VehicleLockedText", Make("VehicleLockedText", canvas), "UnlockVehiclesButton", Make("UnlockVehiclesButton", canvas),
+            "VehicleLockedText", Make("VehicleLockedText", canvas, false), "UnlockVehiclesButton", Make("UnlockVehiclesButton", canvas),
             "VehicleNameText", Label("VehicleNameText", canvas), "VehicleDetailsBar", Many<Image>("Bar", 3, bars),
             "Vehicles", Many("Vehicle", 8, Make("Showroom")), "VehicleFallingPosition", Make("FallingPosition").transform,
             "vehicleDetails", names.Select((n, i) => new VehicleDetails

@@ -214,6 +214,8 @@ public class UphillVehicleHandler : MonoBehaviour
         {
             StartButton.SetActive(true);
             TimerButton.SetActive(false);
+            WatchVideoButton.SetActive(false);
+            BuyButton.SetActive(false);
             startTimer = false;
         }
     }
@@ -297,8 +299,7 @@ public class UphillVehicleHandler : MonoBehaviour
                 GlobalVariables.Instance.DeductCash(vehicleDetails[VehicleIndex].VehiclePrice);
 
                 GameDataHandler.Instance.GameData.VehicleUnlockSystem[VehicleIndex] = 1;
-                BuyButton.SetActive(false);
-                StartButton.SetActive(true);
+                ShowVehiclesAvailability();
             }
             else
             {
@@ -327,7 +328,7 @@ public class UphillVehicleHandler : MonoBehaviour
     public void ShareUnlockSuccess()
     {
         GameDataHandler.Instance.GameData.VehicleUnlockSystem[VehicleIndex] = 1;
-        TimerButton.SetActive(false);
+        ShowVehiclesAvailability();
 
         if (AchivementUnlocker.Instance)
         {
@@ -372,9 +373,8 @@ public class UphillVehicleHandler : MonoBehaviour
         if (PlayerPrefs.GetInt(GlobalVariables.Instance.VideoKeys[VehicleIndex]) >= GlobalVariables.Instance.VideoCounts[VehicleIndex])
         {
             GameDataHandler.Instance.GameData.VehicleUnlockSystem[VehicleIndex] = 1;
-
-            WatchVideoButton.SetActive(false);
         }
+        ShowVehiclesAvailability();
         if (AchivementUnlocker.Instance)
         {
             AchivementUnlocker.Instance.CheckAchivement();

@@ -14,6 +14,8 @@ public class GarageTests : GameTest
     [Fact]
     public void Job17_BrowseShowsNameStatsAndTheButtonsOfTheUnlockType()
     {
+        Assert.True(Shown("StartButton"));
+        Assert.False(Shown("WatchVideoButton") || Shown("BuyButton") || Shown("VehicleLockedText"));
         Run("tap Garage NextButtonClick");
         Assert.Equal("Dumper", TextOf("VehicleNameText"));
         Assert.True(Shown("TimerButton"));
@@ -31,14 +33,17 @@ public class GarageTests : GameTest
     [Fact]
     public void Job18_BuyWithCoinsOrOpenTheShop()
     {
-        Globals.AddCash(5000, false);
-        Run("tap Garage NextButtonClick", "tap Garage NextButtonClick", "tap Garage BuyOrWatchVideo true");
+        Globals.AddCash(10000, false);
+        for (int i = 0; i < 4; i++) Run("tap Garage NextButtonClick");
+        Run("tap Garage BuyOrWatchVideo true");
         Assert.Equal(0, Data.GameCoins);
-        Assert.Equal(1, Data.VehicleUnlockSystem[2]);
+        Assert.Equal(1, Data.VehicleUnlockSystem[4]);
         Assert.True(Shown("StartButton"));
-        Assert.False(Shown("BuyButton"));
-        Run("tap Garage NextButtonClick", "tap Garage NextButtonClick", "tap Garage BuyOrWatchVideo true");
-        Assert.Equal(0, Data.VehicleUnlockSystem[4]);
+        Assert.False(Shown("BuyButton") || Shown("WatchVideoButton"));
+        Run("tap Garage PrevButtonClick", "tap Garage NextButtonClick");
+        Assert.False(Shown("WatchVideoButton"));
+        Run("tap Garage NextButtonClick", "tap Garage BuyOrWatchVideo true");
+        Assert.Equal(0, Data.VehicleUnlockSystem[5]);
         Assert.True(Shown("ShopPage"));
     }
 
@@ -48,10 +53,12 @@ public class GarageTests : GameTest
         Run("tap Garage NextButtonClick", "tap Garage NextButtonClick", "tap Garage NextButtonClick");
         Assert.Equal("5", TextOf("VideoText"));
         for (int i = 0; i < 4; i++) Run("tap Garage BuyOrWatchVideo false");
+        Assert.Equal("1", TextOf("VideoText"));
         Assert.Equal(0, Data.VehicleUnlockSystem[3]);
         Run("tap Garage BuyOrWatchVideo false");
         Assert.Equal(1, Data.VehicleUnlockSystem[3]);
         Assert.False(Shown("WatchVideoButton"));
+        Assert.True(Shown("StartButton"));
         Assert.Equal(5, PlayerPrefs.GetInt("Vehicle4Videos"));
     }
 
@@ -75,6 +82,7 @@ public class GarageTests : GameTest
         Run("wait 0.6");
         Assert.Equal(1, Data.VehicleUnlockSystem[1]);
         Assert.False(Shown("TimerButton"));
+        Assert.True(Shown("StartButton"));
     }
 
     [Fact]
