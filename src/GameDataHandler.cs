@@ -7,9 +7,10 @@ public class GameData
     public int GameCoins;
 
     /// <summary>
-    /// Unlocked level count per season; only the first season starts with a level open.
+    /// Unlocked level count per season; each starts with its first level open, and the stars
+    /// gate the season itself.
     /// </summary>
-    public int[] UnlockedLevels = { 1, 0, 0 };
+    public int[] UnlockedLevels = { 1, 1, 1 };
 
     /// <summary>
     /// Stars per level, ten levels a season.

@@ -43,8 +43,7 @@ public class OffroadGameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Finishing the newest unlocked level of a season unlocks the next one; after a season's
-    /// tenth level that is the next season's first.
+    /// Finishing the newest unlocked level of a season unlocks the next one of that season.
     /// </summary>
     public void LevelCompleted()
     {
@@ -52,16 +51,9 @@ public class OffroadGameManager : MonoBehaviour
         int[] unlockedLevels = GameDataHandler.Instance.GameData.UnlockedLevels;
         int season = (GlobalVariables.Instance.CurrentLevel - 1) / 10;
         int level = (GlobalVariables.Instance.CurrentLevel - 1) % 10 + 1;
-        if (level == unlockedLevels[season])
+        if (level == unlockedLevels[season] && level < 10)
         {
-            if (level < 10)
-            {
-                unlockedLevels[season]++;
-            }
-            else if (season + 1 < unlockedLevels.Length && unlockedLevels[season + 1] == 0)
-            {
-                unlockedLevels[season + 1] = 1;
-            }
+            unlockedLevels[season]++;
         }
         Truck2019LevelComplete.Instance.Open();
     }

@@ -62,12 +62,11 @@ public class LevelTests : GameTest
         Assert.Equal(3, Data.LevelStars[0]);
         Assert.Equal(3, Data.UnlockedLevels[0]);
 
-        Data.UnlockedLevels[0] = 10;
-        Globals.CurrentLevel = 10;
+        Globals.CurrentLevel = 11;
         Load(SceneNames.Ingame);
         Run("wait 90", "enter CheckPoint1", "enter CheckPoint2", "enter CheckPoint3");
-        Assert.Equal(1, Data.LevelStars[9]);
-        Assert.Equal(1, Data.UnlockedLevels[1]);
+        Assert.Equal(1, Data.LevelStars[10]);
+        Assert.Equal(2, Data.UnlockedLevels[1]);
     }
 
     [Fact]
