@@ -62,7 +62,7 @@ public static class Program
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return true;
-        bool named = words.Length > 1 && words[0] != "wait" && words[0] != "key";
+        bool named = words.Length > 1 && words[0] != "wait" && words[0] != "key" && words[0] != "network";
         GameObject target = named ? Find(words[1]) : null;
         if (named && !target)
         {
@@ -90,8 +90,11 @@ public static class Program
                 Tap(target, words[2], words.Length > 3 ? words[3] : null);
                 break;
             case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
-                for (float t = 0; t < seconds - 1e-4f; t += Step) Host.Frame(Step);
+                for (int frames = (int)Math.Round(seconds / Step); frames > 0; frames--) Host.Frame(Step);
                 return true;
+            case "network" when words.Length == 2 && (words[1] == "on" || words[1] == "off"):
+                Application.internetReachability = words[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+                break;
             case "enter" when target:
             case "exit" when target:
             case "hit" when target:
@@ -104,7 +107,7 @@ public static class Program
                 Application.Quit();
                 return false;
             default:
-                Console.WriteLine("Unknown command: " + line + " (show [OBJECT], tap OBJECT METHOD [ARG], wait SECONDS, enter|exit|hit OBJECT, key KEYCODE, quit)");
+                Console.WriteLine("Unknown command: " + line + " (show [OBJECT], tap OBJECT METHOD [ARG], wait SECONDS, enter|exit|hit OBJECT, key KEYCODE, network on|off, quit)");
                 return true;
         }
         Host.Frame(Step);
@@ -209,7 +212,7 @@ public static class Program
     /// </summary>
     static string Describe(Component component)
     {
-        if (component is Transform t) return "Transform: position=" + t.position + ", eulerAngles=" + t.eulerAngles + ", localScale=" + t.localScale;
+        if (component is Transform t) return "Transform: position=" + Format(t.position) + ", eulerAngles=" + Format(t.eulerAngles) + ", localScale=" + Format(t.localScale);
         var type = component.GetType();
         var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         var values = type.GetFields(flags)
@@ -225,6 +228,7 @@ public static class Program
         null => "null",
         string s => s,
         float f => f.ToString("0.###", CultureInfo.InvariantCulture),
+        Vector3 v => "(" + Format(v.x) + ", " + Format(v.y) + ", " + Format(v.z) + ")",
         ICollection list => "[" + string.Join(", ", list.Cast<object>().Take(8).Select(Format)) + (list.Count > 8 ? ", ... " + list.Count + " in all" : "") + "]",
         _ => value.ToString()
     };

@@ -282,7 +282,7 @@ public static class Scenes
         var resume = Add<ResumePanalScript>("ResumePanel");
         resume.DiscriptionText = Label("DescriptionText", resume.gameObject);
         Set(resume, "CounterText", Label("CounterText", resume.gameObject), "watchVideoButton", Make("WatchVideoButton", resume.gameObject));
-        Add<LevelFailScript>("LevelFailed");
+        Add<sameplcheck>("HomeButton", Add<LevelFailScript>("LevelFailed").gameObject);
         Add<shortInAppPopup>("ShortInAppPopup", null, false);
 
         var complete = Add<Truck2019LevelComplete>("LevelComplete");
@@ -340,20 +340,23 @@ public static class Scenes
             zone.gameObject.AddComponent<BoxCollider>().size = new Vector3(20, 5, 20);
             return zone.transform;
         }).ToList();
-        var direction = Make("TrackDirection");
-
         var cars = new[] { Vehicle("PlayerCar"), Make("AICar1"), Make("AICar2"), Make("AICar3") };
+        var arrow = Add<TruckNavigationBar>("NavigationArrow", cars[0]);
         for (int i = 0; i < cars.Length; i++)
         {
             cars[i].transform.position = new Vector3(10 * i, 0, -100);
             var details = cars[i].AddComponent<CarDetails>();
             details.waypointsContainer = container;
-            Set(details, "IsPlayer", i == 0, "carRank_Sprite", Add<SpriteRenderer>("RankMarker", cars[i]), "target", direction.transform);
+            Set(details, "IsPlayer", i == 0, "carRank_Sprite", Add<SpriteRenderer>("RankMarker", cars[i]), "target", arrow.transform);
         }
 
         var page = Page<RacingLevelComplete>("RaceComplete", null, true);
         Set(page, "Popup", Make("Popup", page.gameObject), "Buttons", Many("Button", 2, page.gameObject),
             "Stars", Many("Star", 3, page.gameObject));
-        Set(controller, "CheckPoints", CheckPoints("RaceCheckPoints", null, 3, true), "LevelCompletePage", page.gameObject);
+        Add<sameplcheck>("HomeButton", page.gameObject);
+        // One lap: a checkpoint on each waypoint after the first, the last back on the first.
+        var checkPoints = CheckPoints("RaceCheckPoints", null, points.Length, true);
+        for (int i = 0; i < points.Length; i++) checkPoints.transform.GetChild(i).localPosition = points[(i + 1) % points.Length];
+        Set(controller, "CheckPoints", checkPoints, "LevelCompletePage", page.gameObject);
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's built-in components: physics, audio, rendering and terrain hold their
 // fields only (nothing is simulated or drawn); Gizmos keeps a list of what was drawn.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -40,6 +41,8 @@ namespace UnityEngine
 
         public void SetColor(string propertyName, Color color) => colors[propertyName] = color;
         public Color GetColor(string propertyName) => colors.TryGetValue(propertyName, out var c) ? c : default;
+
+        public override string ToString() => name + string.Concat(colors.Select(c => " " + c.Key + "=" + c.Value));
     }
 
     public class MeshRenderer : Component

@@ -20,6 +20,6 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float value;
+        public float value { get; set; }
     }
 }

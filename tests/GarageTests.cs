@@ -149,8 +149,7 @@ public class GarageTests : GameTest
     public void Job36_ColorPickerFollowsTheSliders()
     {
         Assert.Equal(new Color(1, 0.5f, 0), Get<ColorPickerBySliders>("ColorPicker").color);
-        Get<Slider>("Slider3").value = 0.25f;
-        Run("wait 0.1");
+        Run("tap ColorPicker/Slider3 set_value 0.25", "wait 0.1");
         Assert.Equal(new Color(1, 0.5f, 0.25f), Get<ColorPickerBySliders>("ColorPicker").color);
     }
 }

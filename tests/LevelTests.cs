@@ -18,6 +18,8 @@ public class LevelTests : GameTest
         Assert.Equal("0 / 3", TextOf("CheckpointsText"));
         Assert.Equal(Color.green, Tint("CheckPoint1"));
         Assert.Equal(Color.cyan, Tint("CheckPoint2"));
+        Run("show CheckPoint2/Pipe");
+        Assert.Contains("_TintColor=RGBA(0.000, 1.000, 1.000, 1.000)", Log);
         Assert.False(Get<BoxCollider>("CheckPoint2").enabled);
         Assert.False(Shown("CheckPoint3"));
         Assert.Equal("CheckPoint1", TruckNavigationBar.Instance.Target.name);
@@ -109,10 +111,11 @@ public class LevelTests : GameTest
         Assert.True(Shown("LevelFailed"));
 
         Load(SceneNames.Ingame);
-        Application.internetReachability = NetworkReachability.NotReachable;
-        Run("tap ResumePanel Open Timer");
+        Run("network off", "tap ResumePanel Open Timer");
         Assert.True(Shown("LevelFailed"));
         Assert.False(Shown("ResumePanel"));
+        Run("tap HomeButton check", "wait 0.1");
+        Assert.Equal("MenuNew", Scene);
     }
 
     [Fact]

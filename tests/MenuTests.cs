@@ -359,9 +359,10 @@ public class MenuTests : GameTest
         var scales = new float[12];
         for (int i = 0; i < scales.Length; i++)
         {
-            Run("wait 0.1");
+            Run("wait 0.1", "show PlayButton");
             scales[i] = Find("PlayButton").transform.localScale.x;
         }
+        Assert.Matches(@"localScale=\(1\.0[1-4]", Log);
         Assert.All(scales, s => Assert.InRange(s, 1f, 1.05f));
         Assert.True(scales.Max() - scales.Min() > 0.03f);
     }

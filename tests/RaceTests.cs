@@ -20,14 +20,18 @@ public class RaceTests : GameTest
         Assert.Equal(1, Get<CarDetails>("PlayerCar").MyRank_Number);
         Assert.Equal("Rank4", Get<SpriteRenderer>("AICar1/RankMarker").sprite.name);
 
-        Run("enter Waypoint2", "enter Waypoint1", "wait 0.8");
+        Run("enter CheckPoint1", "enter CheckPoint2", "enter CheckPoint3", "wait 1.2");
+        Assert.False(Shown("WrongWay"));
+        Run("enter Waypoint3", "wait 0.8");
         Assert.False(Shown("WrongWay"));
         Run("wait 0.4");
         Assert.True(Shown("WrongWay"));
 
-        Run("enter CheckPoint1", "enter CheckPoint2", "enter CheckPoint3", "wait 1");
+        Run("enter CheckPoint4", "wait 1");
         Assert.True(Shown("RaceComplete"));
         Assert.Equal(Vector3.one, Find("RaceComplete/Star3").transform.localScale);
+        Run("tap HomeButton check", "wait 0.1");
+        Assert.Equal("MenuNew", Scene);
     }
 
     [Fact]
@@ -64,7 +68,7 @@ public class RaceTests : GameTest
     [Fact]
     public void Job37_GizmosDrawWaypointsAndBrakeZones()
     {
-        Run("tap Waypoints OnDrawGizmos", "tap BrakeZones OnDrawGizmos");
+        Run("tap BrakeZones OnDrawGizmos", "tap Waypoints OnDrawGizmos");
         Assert.Contains("Gizmo: Sphere (0.0, 0.0, 100.0) 2", Log);
         Assert.Contains("Gizmo: Line (-100.0, 0.0, 200.0) (0.0, 0.0, 100.0)", Log);
         Assert.Contains("Gizmo: Cube (100.0, 0.0, 200.0) (20.0, 5.0, 20.0)", Log);
