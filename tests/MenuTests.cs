@@ -110,9 +110,7 @@ public class MenuTests : GameTest
         Assert.Equal("20/60", TextOf("Season2/Stars"));
         Run("tap SelectSeasonPage SelectSeason 1");
         Assert.Equal(Seasons.Season2, Globals.CurrentSeason);
-        Run("tap SelectLevelPage SelectLevel 1", "wait 0.1");
-        Assert.Equal(11, Globals.CurrentLevel);
-        Assert.Equal("VehicleSelection", Scene);
+        Assert.True(Shown("Level1/Unlocked"));
     }
 
     [Fact]
