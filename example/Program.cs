@@ -14,9 +14,9 @@ using UnityEngine.UI;
 public static class Program
 {
     /// <summary>
-    /// Seconds in one frame.
+    /// Seconds in one frame: a power of two, so that a float countdown or Time.time adds it up exactly.
     /// </summary>
-    public const float Step = 1f / 30f;
+    public const float Step = 1f / 32f;
 
     /// <summary>
     /// The store console's prices, in the order of Scenes.ProductIds.

@@ -68,8 +68,7 @@ public class GarageTests : GameTest
         Assert.InRange((DateTime.Parse(Data.TimerVehicleUnlock) - DateTime.Now).TotalHours, 1.9, 2.01);
         Run("tap Garage NextButtonClick", "wait 0.1");
         Assert.StartsWith("01:59:", TextOf("TimerText"));
-        Data.TimerVehicleUnlock = DateTime.Now.AddSeconds(1).ToString();
-        Run("tap Garage PrevButtonClick", "tap Garage NextButtonClick", "wait 1.1");
+        Run("wait 7200");
         Assert.Equal(1, Data.VehicleUnlockSystem[1]);
         Assert.True(Shown("StartButton"));
     }
