@@ -81,7 +81,7 @@ public class CarDetails : MonoBehaviour
             CheckForWrongway();
         // The container's children must match its waypoints list in order and count, since the
         // child is looked up by waypoint index.
-        racingGameController.SetRank(new Player { activeWaypointIndex = totalWaypointPassed, distanceToWaypoint = Vector3.Distance(waypointsContainer.transform.GetChild(nextPoint_Temp).transform.localPosition, transform.position), name = name }, gameObject);
+        racingGameController.SetRank(new Player { activeWaypointIndex = totalWaypointPassed, distanceToWaypoint = Vector3.Distance(waypointsContainer.transform.GetChild(nextPoint_Temp).transform.position, transform.position), name = name }, gameObject);
 
         if (!IsPlayer)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -174,9 +175,9 @@ public class DailyBonusPage : MonoBehaviour
 	public void StartTimer()
 	{
 		lasttime = DateTime.Now;
-		// Stored as local time text and read back with DateTime.Parse, so it depends on the
-		// current culture.
-		GameDataHandler.Instance.GameData.DailyBonusTime = lasttime.ToString();
+		// Stored as local time text in the invariant culture, so a later change of the device's
+		// culture still reads it back.
+		GameDataHandler.Instance.GameData.DailyBonusTime = lasttime.ToString(CultureInfo.InvariantCulture);
 	}
 
 	public TimeSpan GetFromLastTimer()
@@ -189,7 +190,7 @@ public class DailyBonusPage : MonoBehaviour
 			value = GameDataHandler.Instance.GameData.DailyBonusTime;
 			Debug.Log("Value : " + value);
 
-			DateTime savedTime = DateTime.Parse(value);
+			DateTime savedTime = DateTime.Parse(value, CultureInfo.InvariantCulture);
 			timecount = DateTime.Now - savedTime;
 		}
 
@@ -216,10 +217,9 @@ public class DailyBonusPage : MonoBehaviour
 		}
 		else if (ts.Days >= 1)
 		{
-			// The old count is the zero-based index of the next day. A count of 2 opens button 2
-			// and stores 3. A gap longer than a day does not reset it.
+			// The count is the zero-based index of the next day. A count of 2 opens button 2, and
+			// claiming it stores 3. A gap longer than a day does not reset it.
 			int count = GameDataHandler.Instance.GameData.DailyBonusDayCount;
-			GameDataHandler.Instance.GameData.DailyBonusDayCount = count + 1;
 			SetCliamButton(count);
 			openThis = true;
 		}
@@ -232,8 +232,9 @@ public class DailyBonusPage : MonoBehaviour
 
 	public void ClaimButtonClick(int index)
 	{
-		// The next bonus is due 24 hours after this claim.
+		// The next bonus is due 24 hours after this claim, and offers the day after this one.
 		StartTimer();
+		GameDataHandler.Instance.GameData.DailyBonusDayCount = index + 1;
 
 		if (GlobalVariables.Instance)
 		{

@@ -14,10 +14,10 @@ public class TerrainSurface : MonoBehaviour
         if (terrainData == null) return null;
 
         // Map the world offset into alphamap cells: with 1000-unit width and 512 cells, an x
-        // offset of 500 gives cell 256.
-        int mapX = (int)(((worldPos.x - terrainPos.x) / terrainData.size.x) * (float)terrainData.alphamapWidth);
+        // offset of 500 gives cell 256. The far edge and points outside take the nearest cell.
+        int mapX = Mathf.Clamp((int)(((worldPos.x - terrainPos.x) / terrainData.size.x) * (float)terrainData.alphamapWidth), 0, terrainData.alphamapWidth - 1);
 
-        int mapZ = (int)(((worldPos.z - terrainPos.z) / terrainData.size.z) * (float)terrainData.alphamapHeight);
+        int mapZ = Mathf.Clamp((int)(((worldPos.z - terrainPos.z) / terrainData.size.z) * (float)terrainData.alphamapHeight), 0, terrainData.alphamapHeight - 1);
 
         float[,,] splatmapData = terrainData.GetAlphamaps(mapX, mapZ, 1, 1);
 

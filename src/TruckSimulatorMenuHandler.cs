@@ -383,7 +383,8 @@ public class TruckSimulatorMenuHandler : MonoBehaviour {
 	{
 		SelectSeasonPage.SetActive(false);
 
-		// Leaving a season page opened from mode selection returns to mode selection.
+		// Leaving a season page opened from mode selection returns to mode selection, whose
+		// previous page is the menu again.
 		if(PreviousPage == MenuScenePages.ShopPage || PreviousPage == MenuScenePages.MenuPage)
 		{
 			ShowMenuPage();
@@ -392,6 +393,7 @@ public class TruckSimulatorMenuHandler : MonoBehaviour {
 		else if(PreviousPage == MenuScenePages.ModeSelectionPage)
 		{
 			ShowSelectModePage();
+			PreviousPage = MenuScenePages.MenuPage;
 		}
 	}
 	#endregion

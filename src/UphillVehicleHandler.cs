@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Stores;
 using System;
+using System.Globalization;
 using Facebook.Unity;
 
 /// <summary>
@@ -87,14 +88,14 @@ public class UphillVehicleHandler : MonoBehaviour
     {
         // Seeds the timer-unlock deadline only once, while nothing is stored. For example, an
         // unlock time of 2 hours gives a deadline of now plus 2 hours. The value is stored as text
-        // and read back with DateTime.Parse, so it has to round-trip through that.
+        // in the invariant culture and read back with DateTime.Parse in the same culture.
         if (GameDataHandler.Instance.GameData.TimerVehicleUnlock == string.Empty)
         {
             lasttime = DateTime.Now;
 
             lasttime = lasttime.AddHours(ServerDataHandler.Instance.BaseData.Vehicle2UnlockTime);
 
-            GameDataHandler.Instance.GameData.TimerVehicleUnlock = lasttime.ToString();
+            GameDataHandler.Instance.GameData.TimerVehicleUnlock = lasttime.ToString(CultureInfo.InvariantCulture);
         }
     }
 
@@ -181,7 +182,7 @@ public class UphillVehicleHandler : MonoBehaviour
 
                     TimerButton.SetActive(true);
 
-                lasttime = DateTime.Parse(GameDataHandler.Instance.GameData.TimerVehicleUnlock);
+                lasttime = DateTime.Parse(GameDataHandler.Instance.GameData.TimerVehicleUnlock, CultureInfo.InvariantCulture);
 
                 // If the deadline has already passed this is negative, and the next Update unlocks
                 // the vehicle.

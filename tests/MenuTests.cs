@@ -34,6 +34,10 @@ public class MenuTests : GameTest
         Assert.False(Shown("SelectModePage"));
         Run("tap MenuHandler CloseSelectSeason");
         Assert.True(Shown("SelectModePage"));
+
+        // Mode selection reopened from the season page still goes back to the menu.
+        Run("tap MenuHandler CloseSelectModePage", "tap MenuHandler ShowShopPage", "tap MenuHandler CloseShopPage");
+        Assert.False(Shown("SelectModePage"));
     }
 
     [Fact]
@@ -72,11 +76,13 @@ public class MenuTests : GameTest
     {
         Data.DailyBonusTime = DateTime.Now.AddDays(-1).ToString();
         Data.DailyBonusDayCount = 2;
-        Run("tap DailyBonus CheckDailyBonus", "tap DailyBonus Open");
+        // The menu checks again on every visit; an unclaimed day is offered again.
+        Run("tap DailyBonus CheckDailyBonus", "tap DailyBonus CheckDailyBonus", "tap DailyBonus Open");
         Assert.True(Get<Button>("Day3/Claim").interactable);
         Assert.False(Get<Button>("Day2/Claim").interactable);
         Run("tap DailyBonus ClaimButtonClick 2");
         Assert.Equal(750, Data.GameCoins);
+        Assert.Equal(3, Data.DailyBonusDayCount);
         Assert.False(Shown("DailyBonus"));
         Assert.True(DateTime.Now - DateTime.Parse(Data.DailyBonusTime) < TimeSpan.FromMinutes(1));
     }

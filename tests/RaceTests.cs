@@ -66,6 +66,16 @@ public class RaceTests : GameTest
     }
 
     [Fact]
+    public void RanksMeasureToTheWaypointWhereverTheTrackLies()
+    {
+        Find("Waypoints").transform.position = new Vector3(1000, 0, 0);
+        foreach (var car in new[] { "PlayerCar", "AICar1", "AICar2", "AICar3" }) Find(car).transform.position += new Vector3(1000, 0, 0);
+        Run("wait 0.1");
+        Assert.Equal(4, Get<CarDetails>("PlayerCar").MyRank_Number);
+        Assert.Equal(1, Get<CarDetails>("AICar3").MyRank_Number);
+    }
+
+    [Fact]
     public void Job37_GizmosDrawWaypointsAndBrakeZones()
     {
         Run("tap BrakeZones OnDrawGizmos", "tap Waypoints OnDrawGizmos");
