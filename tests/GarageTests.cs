@@ -12,7 +12,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job17_BrowseShowsNameStatsAndTheButtonsOfTheUnlockType()
+    public void BrowseShowsNameStatsAndTheButtonsOfTheUnlockType()
     {
         Assert.True(Shown("StartButton"));
         Assert.False(Shown("WatchVideoButton") || Shown("BuyButton") || Shown("VehicleLockedText"));
@@ -31,7 +31,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job18_BuyWithCoinsOrOpenTheShop()
+    public void BuyWithCoinsOrOpenTheShop()
     {
         Globals.AddCash(10000, false);
         for (int i = 0; i < 4; i++) Run("tap Garage NextButtonClick");
@@ -48,7 +48,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job19_VideosUnlockAfterTheRequiredCount()
+    public void VideosUnlockAfterTheRequiredCount()
     {
         Run("tap Garage NextButtonClick", "tap Garage NextButtonClick", "tap Garage NextButtonClick");
         Assert.Equal("5", TextOf("VideoText"));
@@ -63,7 +63,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job20_TimerUnlocksAtTheServersDeadline()
+    public void TimerUnlocksAtTheServersDeadline()
     {
         Assert.InRange((DateTime.Parse(Data.TimerVehicleUnlock) - DateTime.Now).TotalHours, 1.9, 2.01);
         Run("tap Garage NextButtonClick", "wait 0.1");
@@ -74,7 +74,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job21_ShareUnlocksAfterTwoSeconds()
+    public void ShareUnlocksAfterTwoSeconds()
     {
         Run("tap Garage NextButtonClick", "tap Garage FshareToUnlock", "wait 1.5");
         Assert.Equal(0, Data.VehicleUnlockSystem[1]);
@@ -85,7 +85,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job22_SelectVehicleStartsTheGameOrTheRaceAndBackGoesHome()
+    public void SelectVehicleStartsTheGameOrTheRaceAndBackGoesHome()
     {
         Run("tap Garage NextButtonClick", "tap Garage NextButtonClick", "tap Garage SelectVehicle", "wait 0.1");
         Assert.Equal("GameScene", Scene);
@@ -106,7 +106,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job23_DiscountPopupOnTheFirstAndEveryThirdVisitAfter()
+    public void DiscountPopupOnTheFirstAndEveryThirdVisitAfter()
     {
         ServerDataHandler.Instance.CommonData.Discount.isAvailable = false;
         Load(SceneNames.VehicleSelection);
@@ -124,7 +124,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job24_UnlockAllAndSecondVehiclePurchases()
+    public void UnlockAllAndSecondVehiclePurchases()
     {
         Run("tap Garage UnlockAllVehicles");
         Assert.Contains("purchase of all_vehicles failed", Log);
@@ -145,7 +145,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void Job36_ColorPickerFollowsTheSliders()
+    public void ColorPickerFollowsTheSliders()
     {
         Assert.Equal(new Color(1, 0.5f, 0), Get<ColorPickerBySliders>("ColorPicker").color);
         Run("tap ColorPicker/Slider3 set_value 0.25", "wait 0.1");

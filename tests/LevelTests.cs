@@ -13,7 +13,7 @@ public class LevelTests : GameTest
     static Color Tint(string checkPoint) => Get<MeshRenderer>(checkPoint + "/Pipe").material.GetColor("_TintColor");
 
     [Fact]
-    public void Job25_CheckpointsAdvanceOneByOne()
+    public void CheckpointsAdvanceOneByOne()
     {
         Assert.Equal("0 / 3", TextOf("CheckpointsText"));
         Assert.Equal(Color.green, Tint("CheckPoint1"));
@@ -39,7 +39,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job26_LevelCompleteKeepsStarsUnlocksAndPays()
+    public void LevelCompleteKeepsStarsUnlocksAndPays()
     {
         Run("enter CheckPoint1", "enter CheckPoint2", "enter CheckPoint3");
         Assert.Equal(3, Data.LevelStars[0]);
@@ -72,7 +72,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job27_TimeUpOffersARevive()
+    public void TimeUpOffersARevive()
     {
         Run("wait 120.1");
         Assert.True(Shown("ResumePanel"));
@@ -119,7 +119,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job29_TrafficDropsOutWhenHitAndCanStartAgain()
+    public void TrafficDropsOutWhenHitAndCanStartAgain()
     {
         var car = Find("TrafficCar");
         var wheel = Find("TrafficCar/Wheel1").transform;
@@ -144,7 +144,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job30_CameraZoneSetsAndRestoresTheCamera()
+    public void CameraZoneSetsAndRestoresTheCamera()
     {
         Run("enter CameraZone");
         Assert.Equal(12, Get<RCC_Camera>("Camera").TPSDistance);
@@ -155,7 +155,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job31_RockAndTrainStartOnceAndFollowTheSoundSetting()
+    public void RockAndTrainStartOnceAndFollowTheSoundSetting()
     {
         Globals.CheckSoundStatus = true;
         Load(SceneNames.Ingame);
@@ -171,7 +171,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job32_RateFeedbackAndSharePopups()
+    public void RateFeedbackAndSharePopups()
     {
         Run("tap FeedbackPopup Open", "tap FeedbackPopup Yes");
         Assert.False(Shown("FeedbackPopup"));
@@ -195,7 +195,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job33_ResetKeyReloadsAndHomeButtonGoesToTheMenu()
+    public void ResetKeyReloadsAndHomeButtonGoesToTheMenu()
     {
         var manager = Find("GameManager");
         Run("key R", "wait 0.1");
@@ -207,7 +207,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job34_TimedObjectsActAfterTheirDelays()
+    public void TimedObjectsActAfterTheirDelays()
     {
         Run("wait 2.7");
         Assert.True(Shown("ControlsHint"));
@@ -223,7 +223,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job35_TerrainSurfaceReadsTheLayerMix()
+    public void TerrainSurfaceReadsTheLayerMix()
     {
         Assert.Equal(new[] { 1f, 0f }, TerrainSurface.GetTextureMix(new Vector3(250, 0, 500)));
         Assert.Equal(1, TerrainSurface.GetMainTexture(new Vector3(750, 0, 500)));
@@ -240,7 +240,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job36_DummyCarPhysicsRecordsEveryFrame()
+    public void DummyCarPhysicsRecordsEveryFrame()
     {
         var recorder = Get<DummyCarPhysics>("Truck1");
         int before = Field<List<Vector3>>(recorder, "Positions").Count;

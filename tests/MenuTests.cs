@@ -9,7 +9,7 @@ using Xunit;
 public class MenuTests : GameTest
 {
     [Fact]
-    public void Job01_MenuPagesOpenAndReturnWithOnePageOfHistory()
+    public void MenuPagesOpenAndReturnWithOnePageOfHistory()
     {
         Run("tap MenuHandler ShowShopPage");
         Assert.True(Shown("ShopPage"));
@@ -41,7 +41,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job02_CoinCountersCountUpToTheBalanceAndFollowIt()
+    public void CoinCountersCountUpToTheBalanceAndFollowIt()
     {
         Run("tap MenuHandler ShowShopPage");
         Globals.AddCash(1200, false);
@@ -53,7 +53,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job03_WelcomeBonusOnFirstStartThenDailyBonus()
+    public void WelcomeBonusOnFirstStartThenDailyBonus()
     {
         var prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
         Program.Start(prefs);
@@ -72,7 +72,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job04_DailyBonusPicksTheDayAndPaysIt()
+    public void DailyBonusPicksTheDayAndPaysIt()
     {
         Data.DailyBonusTime = DateTime.Now.AddDays(-1).ToString();
         Data.DailyBonusDayCount = 2;
@@ -105,7 +105,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job05_SeasonsUnlockByTotalStars()
+    public void SeasonsUnlockByTotalStars()
     {
         Data.LevelStars[0] = 12;
         Data.LevelStars[10] = 8;
@@ -140,7 +140,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job06_LevelPageLocksShowsStarsAndSelectsThroughLoading()
+    public void LevelPageLocksShowsStarsAndSelectsThroughLoading()
     {
         Data.UnlockedLevels[1] = 5;
         Data.LevelStars[10] = 2;
@@ -173,7 +173,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job07_RacingCategoryPaysAndPicksTheRaceType()
+    public void RacingCategoryPaysAndPicksTheRaceType()
     {
         Globals.AddCash(3000, false);
         Run("tap MenuHandler ShowRacingModePage", "tap RacingModePage SelectRacingCategory 2500", "wait 0.1");
@@ -200,7 +200,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job08_SettingsToggleSoundAndMusicAndKeepThem()
+    public void SettingsToggleSoundAndMusicAndKeepThem()
     {
         Run("tap MenuHandler ShowSettingsPage", "tap SettingsPage SoundButton", "tap SettingsPage MusicButton");
         Assert.True(Globals.CheckSoundStatus);
@@ -228,7 +228,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job09_ShopShowsPricesSellsNothingUnpaidAndPaysTheVideo()
+    public void ShopShowsPricesSellsNothingUnpaidAndPaysTheVideo()
     {
         Run("tap MenuHandler ShowShopPage");
         Assert.Equal("7.99 USD", TextOf("CashPack5/Price"));
@@ -241,7 +241,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job10_StoreShowsItsPricesAndHidesOwnedUnlocks()
+    public void StoreShowsItsPricesAndHidesOwnedUnlocks()
     {
         Run("tap MenuHandler ShowStorePage");
         Assert.Equal("1.99 USD", TextOf("NoAdsButton/Price"));
@@ -256,7 +256,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job11_FiveHundredCoinVideoInMenuAndGarage()
+    public void FiveHundredCoinVideoInMenuAndGarage()
     {
         Run("tap MenuHandler WatchVideotoGet500Coins");
         Assert.Equal(500, Data.GameCoins);
@@ -266,7 +266,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job12_GooglePlayGamesSignInOutAndScreens()
+    public void GooglePlayGamesSignInOutAndScreens()
     {
         Run("tap MenuHandler SignInButton");
         Assert.Equal("Sign Out", TextOf("SignInText"));
@@ -277,7 +277,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job13_RateAndMoreGamesOpenStoreAddresses()
+    public void RateAndMoreGamesOpenStoreAddresses()
     {
         Run("tap MenuHandler RateGame", "tap MenuHandler MoreGames");
         Assert.Contains("OpenURL: market://details?id=" + Application.identifier, Log);
@@ -285,7 +285,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job14_PaidPurchaseGrantsAndRefreshesTheStore()
+    public void PaidPurchaseGrantsAndRefreshesTheStore()
     {
         UnityPurchasing.PaysPurchases = true;
         Run("tap MenuHandler ShowStorePage", "tap StorePage BuyButton 8");
@@ -336,7 +336,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job15_AchievementsReportEveryReachedGoal()
+    public void AchievementsReportEveryReachedGoal()
     {
         Run("tap MenuHandler SignInButton");
         Data.UnlockedLevels[0] = 5;
@@ -348,7 +348,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job16_AnalyticsGetsPagesAndPurchases()
+    public void AnalyticsGetsPagesAndPurchases()
     {
         Assert.Contains("Answers custom event Menu_Page", Log);
         UnityPurchasing.PaysPurchases = true;
@@ -358,7 +358,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job36_ButtonAnimPulsesThePlayButton()
+    public void ButtonAnimPulsesThePlayButton()
     {
         var scales = new float[12];
         for (int i = 0; i < scales.Length; i++)
@@ -372,7 +372,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job38_ProgressSurvivesARestart()
+    public void ProgressSurvivesARestart()
     {
         var prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
         Program.Start(prefs);

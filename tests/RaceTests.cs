@@ -10,7 +10,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void Job28_RaceRanksWaypointsWrongWayAndCompletion()
+    public void RaceRanksWaypointsWrongWayAndCompletion()
     {
         Run("wait 0.1");
         Assert.Equal("Rank3", Get<SpriteRenderer>("AICar1/RankMarker").sprite.name);
@@ -76,7 +76,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void Job37_GizmosDrawWaypointsAndBrakeZones()
+    public void GizmosDrawWaypointsAndBrakeZones()
     {
         Run("tap BrakeZones OnDrawGizmos", "tap Waypoints OnDrawGizmos");
         Assert.Contains("Gizmo: Sphere (0.0, 0.0, 100.0) 2", Log);
