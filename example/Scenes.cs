@@ -282,13 +282,13 @@ public static class Scenes
         var resume = Add<ResumePanalScript>("ResumePanel");
         resume.DiscriptionText = Label("DescriptionText", resume.gameObject);
         Set(resume, "CounterText", Label("CounterText", resume.gameObject), "watchVideoButton", Make("WatchVideoButton", resume.gameObject));
-        Add<sameplcheck>("HomeButton", Add<LevelFailScript>("LevelFailed").gameObject);
+        Add<HomeButton>("HomeButton", Add<LevelFailScript>("LevelFailed").gameObject);
         Add<shortInAppPopup>("ShortInAppPopup", null, false);
 
         var complete = Add<Truck2019LevelComplete>("LevelComplete");
         Set(complete, "Stars", Many("Star", 3, complete.gameObject), "RewardText", Label("RewardText", complete.gameObject),
             "DoubleRewardButton", Make("DoubleRewardButton", complete.gameObject));
-        Add<sameplcheck>("HomeButton", complete.gameObject);
+        Add<HomeButton>("HomeButton", complete.gameObject);
 
         var rate = Add<RatePopup>("RatePopup");
         rate.RateText = Label("RateText", rate.gameObject);
@@ -353,7 +353,7 @@ public static class Scenes
         var page = Page<RacingLevelComplete>("RaceComplete", null, true);
         Set(page, "Popup", Make("Popup", page.gameObject), "Buttons", Many("Button", 2, page.gameObject),
             "Stars", Many("Star", 3, page.gameObject));
-        Add<sameplcheck>("HomeButton", page.gameObject);
+        Add<HomeButton>("HomeButton", page.gameObject);
         // One lap: a checkpoint on each waypoint after the first, the last back on the first.
         var checkPoints = CheckPoints("RaceCheckPoints", null, points.Length, true);
         for (int i = 0; i < points.Length; i++) checkPoints.transform.GetChild(i).localPosition = points[(i + 1) % points.Length];

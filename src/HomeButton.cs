@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public class sameplcheck : MonoBehaviour {
+public class HomeButton : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
