@@ -42,7 +42,7 @@ public class CarDetails : MonoBehaviour
         }
     }
 
-    void checkWapoints()
+    void checkWaypoints()
     {
         // The waypoint is taken at the car's own height, so only horizontal distance counts
         // against the pass radius.
@@ -76,7 +76,7 @@ public class CarDetails : MonoBehaviour
     }
     void LateUpdate()
     {
-        checkWapoints();     
+        checkWaypoints();     
         if (IsPlayer)
             CheckForWrongway();
         // The container's children must match its waypoints list in order and count, since the

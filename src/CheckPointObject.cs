@@ -24,9 +24,9 @@ public class CheckPointObject : MonoBehaviour
 	/// <summary>
 	/// Writes to this renderer's own material instance; true gives cyan, the default gives green.
 	/// </summary>
-	public void ChangeColor(bool makeItRed = false)
+	public void ChangeColor(bool makeItCyan = false)
 	{
-		if(makeItRed){
+		if(makeItCyan){
 			Pipe.material.SetColor("_TintColor", Color.cyan);
 		}
         else {

@@ -160,7 +160,7 @@ public class DailyBonusPage : MonoBehaviour
 		}
 	}
 
-	void SetCliamButton(int index)
+	void SetClaimButton(int index)
 	{
 		for (int i = 0; i < ClaimButtons.Length; i++)
 		{
@@ -205,14 +205,14 @@ public class DailyBonusPage : MonoBehaviour
 		if (GameDataHandler.Instance.GameData.DailyBonusDayCount >= 6 && ts.Days >= 1)
 		{
 			GameDataHandler.Instance.GameData.DailyBonusDayCount = 6;
-			SetCliamButton(6);
+			SetClaimButton(6);
 
 			openThis = true;
 		}
 		else if (ts.Minutes == 0 && ts.Seconds == 0 && ts.Hours == 0 && ts.Days == 0)
 		{
 			GameDataHandler.Instance.GameData.DailyBonusDayCount = 1;
-			SetCliamButton(0);
+			SetClaimButton(0);
 			openThis = true;
 		}
 		else if (ts.Days >= 1)
@@ -220,7 +220,7 @@ public class DailyBonusPage : MonoBehaviour
 			// The count is the zero-based index of the next day. A count of 2 opens button 2, and
 			// claiming it stores 3. A gap longer than a day does not reset it.
 			int count = GameDataHandler.Instance.GameData.DailyBonusDayCount;
-			SetCliamButton(count);
+			SetClaimButton(count);
 			openThis = true;
 		}
 		else

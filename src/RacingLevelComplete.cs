@@ -117,16 +117,16 @@ public class RacingLevelComplete : MonoBehaviour
     {
         get
         {
-            float currentTimee = LevelTimeManager.Instance.TargetTime;
-            if (currentTimee <= 20)
+            float currentTime = LevelTimeManager.Instance.TargetTime;
+            if (currentTime <= 20)
             {
                 return 1;
             }
-            else if (currentTimee <= 40 && currentTimee > 20)
+            else if (currentTime <= 40 && currentTime > 20)
             {
                 return 2;
             }
-            else if (currentTimee <= 60 && currentTimee > 40)
+            else if (currentTime <= 60 && currentTime > 40)
             {
                 return 3;
             }

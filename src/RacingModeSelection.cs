@@ -17,7 +17,7 @@ public class RacingModeSelection : MonoBehaviour
         GlobalVariables.CoinsAddedEvent += UpdateCashText;
         UpdateCashText(GameDataHandler.Instance.GameData.GameCoins);
         // Hides the patches and mode cards before Open brings them back one by one.
-        RestRacingModePopup();
+        ResetRacingModePopup();
         StartCoroutine(Open());
     }
     void OnDisable()
@@ -34,7 +34,7 @@ public class RacingModeSelection : MonoBehaviour
     {
         CoinsText.text = "" + value;
     }
-    void RestRacingModePopup()
+    void ResetRacingModePopup()
     {
         TopPatch.transform.localScale= Vector3.zero;
         BottomPatch.transform.localScale = Vector3.zero;

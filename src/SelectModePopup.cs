@@ -22,7 +22,7 @@ public class SelectModePopup : MonoBehaviour {
         GlobalVariables.CoinsAddedEvent += UpdateCashText;
         UpdateCashText(GameDataHandler.Instance.GameData.GameCoins);
         // Scales the bars and modes to zero so Open can reveal them in turn.
-        ResetStorePage();
+        ResetModePopup();
         StartCoroutine(Open());
     }
     void OnDisable()
@@ -39,7 +39,7 @@ public class SelectModePopup : MonoBehaviour {
     {
         CoinsText.text = value.ToString();
     }
-    void ResetStorePage()
+    void ResetModePopup()
     {
         TopPatch.transform.localScale = Vector3.zero;
         BottomPatch.transform.localScale = Vector3.zero;

@@ -26,7 +26,7 @@ public class SelectSeasonPage : MonoBehaviour {
     public void OnEnable()
     {
         GlobalVariables.CoinsAddedEvent += UpdateCashText;
-        ResetStorePage();
+        ResetSeasonPage();
         StartCoroutine(Open());
         CheckSeasonAvailability();
         UpdateCashText(GameDataHandler.Instance.GameData.GameCoins);
@@ -91,7 +91,7 @@ public class SelectSeasonPage : MonoBehaviour {
         GlobalVariables.Instance.CurrentSeason = (Seasons)index;
         TruckSimulatorMenuHandler.Instance.ShowSelectLevel();
     }
-    void ResetStorePage()
+    void ResetSeasonPage()
     {
         TopPatch.transform.localScale = Vector3.zero;
         BottomPatch.transform.localScale = Vector3.zero;
