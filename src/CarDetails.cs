@@ -126,7 +126,7 @@ public class CarDetails : MonoBehaviour
 
         // The raw Euler difference spans -360 to 360; e.g. target 10°, car 190° gives -180, which
         // counts as wrong way.
-        if ((Mathf.Abs(differenceOfAngles) <= 230f && Mathf.Abs(differenceOfAngles) >= 120f))
+        if (Mathf.Abs(differenceOfAngles) <= 230f && Mathf.Abs(differenceOfAngles) >= 120f)
         {
             // The timer only grows while moving at 1 m/s or more; slowing below that resets it.
             if (GetComponent<Rigidbody>().velocity.magnitude >= 1)

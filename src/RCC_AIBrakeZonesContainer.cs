@@ -20,7 +20,7 @@ public class RCC_AIBrakeZonesContainer : MonoBehaviour {
             Gizmos.matrix = brakeZones[i].transform.localToWorldMatrix;
             Gizmos.color = new Color(1f, 0f, 0f, 0.25f);
             // Every entry needs a BoxCollider; an entry without one throws here.
-            Vector3 size = brakeZones[i].GetComponent<BoxCollider>().size; ;
+            Vector3 size = brakeZones[i].GetComponent<BoxCollider>().size;
             Gizmos.DrawCube(Vector3.zero, size);
 
         }

@@ -114,7 +114,7 @@ public class ResumePanalScript : MonoBehaviour
 			CounterText.text = TargetTime.ToString ("F0");
 
 
-			if ((TargetTime <= 0)) {
+			if (TargetTime <= 0) {
 				startTimer = false;
 				No ();
 			}

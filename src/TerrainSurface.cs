@@ -15,9 +15,9 @@ public class TerrainSurface : MonoBehaviour
 
         // Map the world offset into alphamap cells: with 1000-unit width and 512 cells, an x
         // offset of 500 gives cell 256. The far edge and points outside take the nearest cell.
-        int mapX = Mathf.Clamp((int)(((worldPos.x - terrainPos.x) / terrainData.size.x) * (float)terrainData.alphamapWidth), 0, terrainData.alphamapWidth - 1);
+        int mapX = Mathf.Clamp((int)(((worldPos.x - terrainPos.x) / terrainData.size.x) * terrainData.alphamapWidth), 0, terrainData.alphamapWidth - 1);
 
-        int mapZ = Mathf.Clamp((int)(((worldPos.z - terrainPos.z) / terrainData.size.z) * (float)terrainData.alphamapHeight), 0, terrainData.alphamapHeight - 1);
+        int mapZ = Mathf.Clamp((int)(((worldPos.z - terrainPos.z) / terrainData.size.z) * terrainData.alphamapHeight), 0, terrainData.alphamapHeight - 1);
 
         float[,,] splatmapData = terrainData.GetAlphamaps(mapX, mapZ, 1, 1);
 
